@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameOver : MonoBehaviour {
+
+
+    void TornaAlMenu()
+    {
+        Application.LoadLevel("Menu");
+    }
+
+}
