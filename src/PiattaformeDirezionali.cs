@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PiattaformeDirezionali : MonoBehaviour {
+
+    public bool Attivo = true;
+
+    public void Disattiva()
+    {
+        Attivo = false;
+    }
+}
