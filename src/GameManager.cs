@@ -5,16 +5,18 @@ public class GameManager : MonoBehaviour {
     public AudioClip[] Musiche;
     public int Vite = 3;
 
-    // il primo GameManager resta da un livello all'altro e tiene il conto delle vite
-    private static GameManager ContaVite;
+    // le vite passano da un livello all'altro: il GameManager della nuova scena prende il conto del precedente
+    private static GameManager Precedente;
 
     void Awake()
     {
-        if (!ContaVite)
+        if (Precedente)
         {
-            ContaVite = this;
-            DontDestroyOnLoad(gameObject);
+            Vite = Precedente.Vite;
+            Destroy(Precedente.gameObject);
         }
+        Precedente = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     public void ProssimoLivello()
@@ -35,16 +37,16 @@ public class GameManager : MonoBehaviour {
 
     public void PerdiataVita()
     {
-        ContaVite.Vite--;
+        Vite--;
     }
 
     public void AggiungiVita()
     {
-        ContaVite.Vite++;
+        Vite++;
     }
 
     public int NumeroVite()
     {
-        return ContaVite.Vite;
+        return Vite;
     }
 }
