@@ -103,7 +103,7 @@ public static class Scene
         script.MaterialeTelo = new Material { name = "Telo" };
         script.Telo = Telo.gameObject;
         script.TestoVisualizzato = Testo;
-        script.TestoDaVisualizzare = fine ? "Hai riportato la luce su ogni sentiero. Grazie, NekoTipe!" : "Segui i sentieri, NekoTipe: svolta sulle piattaforme e raggiungi la luce.";
+        script.TestoDaVisualizzare = fine ? "Hai riportato la luce su ogni sentiero. Grazie, piccolo gatto!" : "Segui i sentieri, piccolo gatto: svolta sulle piattaforme e raggiungi la luce.";
         script.ImmaginePulsanteAvanti = avanti;
         script.Fader = fader;
         if (fine) script.manager = Manager;
