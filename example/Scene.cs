@@ -57,15 +57,13 @@ public static class Scene
         gatto.transform.localScale = Vector3.one * 0.01f;
         gatto.AddComponent<AudioSource>();
         var neko = gatto.AddComponent<Movimento_NekoTipe>();
-        Corpo(gatto);
+        Corpo(neko);
         neko.NK_AduioClip = Clip("Inizio", "Svolta", "Fine", "Morte", "Salto");
         neko.LuceLvL = new GameObject("LuceLvL");
         neko.LuceAngolo = new GameObject("LuceAngolo");
         neko.manager = Manager;
         neko.FaderAnimato = fader;
         neko.NemiciDaMuovere = new[] { nemico };
-        neko.NK_VelocitàMassima = 10;
-        neko.NK_VeloitàAttuale = 5;
         gatto.GetComponent<Animator>().AddState("Morte", 1, "RicominciaLivello", whenTrue: "Morto");
     }
 
@@ -73,11 +71,7 @@ public static class Scene
     {
         NuovoGameController();
         Terreno(-50, 50, -50, 50);
-        var player = new GameObject("Player");
-        var movimento = player.AddComponent<Movimento_Player>();
-        Corpo(player);
-        movimento.NK_VelocitàMassima = 10;
-        movimento.NK_VeloitàAttuale = 5;
+        Corpo(new GameObject("Player").AddComponent<Movimento_Player>());
     }
 
     static void Filmato(bool fine)
@@ -135,8 +129,12 @@ public static class Scene
 
     // The body of a character, its capsule's material at friction 1 as the scripts expect. With mass 0.4,
     // drag 5 and the top speed set to 10 it walks at about 5 m/s and jumps about 1.2 m.
-    static void Corpo(GameObject g)
+    static void Corpo(MonoBehaviour movimento)
     {
+        dynamic velocità = movimento;
+        velocità.NK_VelocitàMassima = 10f;
+        velocità.NK_VeloitàAttuale = 5f;
+        var g = movimento.gameObject;
         var corpo = g.GetComponent<Rigidbody>();
         corpo.mass = 0.4f;
         corpo.drag = 5;
