@@ -39,6 +39,7 @@ public class Movimento_NekoTipe : MonoBehaviour
     private ID_Azioni NK_Azioni;
     private bool CambioDirezioneAttivo = true;
     private Collider CollisioneOggetoX;
+    private Collider PiattaformaDirezionaleX;
     public GameObject LuceAngolo;
     public GameObject LuceLvL;
 
@@ -192,8 +193,8 @@ public class Movimento_NekoTipe : MonoBehaviour
 
     void OnTriggerEnter(Collider oggetto)
     {
-        // Keeps the last trigger entered so the direction-platform code can snap to its centre;
-        // OnTriggerExit clears it.
+        // Keeps the last trigger entered so the level end can centre on the goal; OnTriggerExit
+        // clears it.
         CollisioneOggetoX = oggetto;
 
         // A direction change is allowed only when the character lands on an active platform while
@@ -201,6 +202,7 @@ public class Movimento_NekoTipe : MonoBehaviour
         if (oggetto.tag == "PiattaformaDirezionale" && NK_Animator.GetBool(NK_Azioni.SuTerrenoBool) && oggetto.GetComponent<PiattaformeDirezionali>().Attivo)
         {
             CambioDirezioneAttivo = true;
+            PiattaformaDirezionaleX = oggetto;
         }
 
         //Gestione attivazione piattaforma teletrasporto
@@ -276,6 +278,12 @@ public class Movimento_NekoTipe : MonoBehaviour
     /// </summary>
     void Morto()
     {
+        // Already dead: a further touch before the reload costs no second life.
+        if (NK_Animator.GetBool(NK_Azioni.MortoBool))
+        {
+            return;
+        }
+
         NK_Animator.SetBool(NK_Azioni.MortoBool, true);
 
         //stoppa musica
@@ -319,12 +327,12 @@ public class Movimento_NekoTipe : MonoBehaviour
 
                 AvviaSuono(1);
 
-                // CollisioneOggetoX is assumed to carry PiattaformeDirezionali; the character is
+                // PiattaformaDirezionaleX is the platform that allowed the turn; the character is
                 // snapped to the platform centre so the new axis lines up with the path.
-                if (CollisioneOggetoX)
+                if (PiattaformaDirezionaleX)
                 {
-                    CollisioneOggetoX.GetComponent<PiattaformeDirezionali>().Disattiva();
-                    transform.position = new Vector3(CollisioneOggetoX.transform.position.x, transform.position.y, CollisioneOggetoX.transform.position.z);
+                    PiattaformaDirezionaleX.GetComponent<PiattaformeDirezionali>().Disattiva();
+                    transform.position = new Vector3(PiattaformaDirezionaleX.transform.position.x, transform.position.y, PiattaformaDirezionaleX.transform.position.z);
 
                     //ferma controllo fisico per piattaforme avvenute con cambio asse asse
                     GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 0 , GetComponent<Rigidbody>().velocity.z);
@@ -346,10 +354,10 @@ public class Movimento_NekoTipe : MonoBehaviour
                 AvviaSuono(1);
 
 
-                if (CollisioneOggetoX)
+                if (PiattaformaDirezionaleX)
                 {
-                    CollisioneOggetoX.GetComponent<PiattaformeDirezionali>().Disattiva();
-                    transform.position = new Vector3(CollisioneOggetoX.transform.position.x, transform.position.y, CollisioneOggetoX.transform.position.z);
+                    PiattaformaDirezionaleX.GetComponent<PiattaformeDirezionali>().Disattiva();
+                    transform.position = new Vector3(PiattaformaDirezionaleX.transform.position.x, transform.position.y, PiattaformaDirezionaleX.transform.position.z);
 
                     //ferma controllo fisico per piattaforme avvenute con cambio asse asse
                     GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z);
@@ -553,7 +561,7 @@ public class Movimento_NekoTipe : MonoBehaviour
                     return;
             }
 
-            if (!NK_Salto_Attivo && GetComponent<Rigidbody>().velocity.y > -1 && NK_Salto_Timer >= NK_Salto_Durata && NK_Animator.GetFloat(NK_Azioni.SaltoFloat) == -1)
+            if (!NK_Salto_Attivo && GetComponent<Rigidbody>().velocity.y < -1 && NK_Salto_Timer >= NK_Salto_Durata && NK_Animator.GetFloat(NK_Azioni.SaltoFloat) == -1)
             {
 
                     ApplicaGravitàExtra();

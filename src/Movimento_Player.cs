@@ -206,7 +206,7 @@ public class Movimento_Player : MonoBehaviour
                     return;
             }
 
-            if (!NK_Salto_Attivo && GetComponent<Rigidbody>().velocity.y > -1 && NK_Salto_Timer >= NK_Salto_TempoMinimo && NK_Animator.GetFloat(NK_Azioni.SaltoFloat) == -1)
+            if (!NK_Salto_Attivo && GetComponent<Rigidbody>().velocity.y < -1 && NK_Salto_Timer >= NK_Salto_TempoMinimo && NK_Animator.GetFloat(NK_Azioni.SaltoFloat) == -1)
             {
 
                 ApplicaGravitàExtra();

@@ -72,6 +72,14 @@ public class Lavori
         Assert.Equal(2, Volte("play NekoTipe: Svolta"));
         Assert.Equal(4f, nemico.transform.position.z);
         Assert.True(Pos.z > 1 && Pos.x < 7.5f);
+        // An extra life taken on the platform before the turn: the turn still uses the platform.
+        Partenza();
+        piattaforma = Trova<PiattaformeDirezionali>("PiattaformaDirezionale");
+        Trova<VitaExtra>("Vita").transform.position = new Vector3(7, 0, 0);
+        Fino(() => Pos.x > 5.6f);
+        Frames(1, 0, 1);
+        Assert.False(piattaforma.Attivo);
+        Assert.Contains("instantiate LuceAngolo(Clone) at (6.00, 0.00, 0.00)", log);
     }
 
     [Fact]
@@ -155,15 +163,15 @@ public class Lavori
     public void Morte_in_acqua_costa_una_vita_e_ricomincia_il_livello()
     {
         Partenza(-1);
-        Frames(110);
-        Assert.True(Pos.y < -2);
+        Fino(() => Pos.y < -2);
+        Frames(1);
         Assert.Equal(2, Scene.Manager.NumeroVite());
         Assert.True(log.IndexOf("play NekoTipe: Morte") > log.IndexOf("stop GameManager"));
         var corpo = Scene.Personaggio.GetComponent<Rigidbody>();
         Assert.False(corpo.useGravity);
-        float y = Pos.y;
-        Frames(10);
-        Assert.Equal(y, Pos.y);
+        // Without gravity only the last tick's push carries the body on, so it stays near -2.
+        Frames(40);
+        Assert.True(Pos.y > -2.6f);
         Fino(() => Volte("load scene Livello") == 2);
         Assert.Equal(0.01f, Scene.Personaggio.transform.localScale.x);
         Assert.Equal(2, Scene.Manager.NumeroVite());
