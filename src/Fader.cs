@@ -13,6 +13,6 @@ public class Fader : MonoBehaviour {
 
     public void ApriIlProssimoLivello()
     {
-       manager.GetComponent<GameManager>().ProssimoLivello();
+       manager.ProssimoLivello();
     }
 }

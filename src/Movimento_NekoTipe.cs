@@ -157,7 +157,7 @@ public class Movimento_NekoTipe : MonoBehaviour
             transform.localScale = Vector3.one;
 
             //inizia musica
-            manager.GetComponent<GameManager>().AvviaMusica(1);
+            manager.AvviaMusica(1);
         }
         else if(ScaleX > 0.01f && NK_LivelloCompletato)
         {
@@ -180,7 +180,7 @@ public class Movimento_NekoTipe : MonoBehaviour
 
         // A life count of zero still restarts the level; only a negative count leads to the
         // GameOver scene.
-        if (manager.GetComponent<GameManager>().NumeroVite() >= 0)
+        if (manager.NumeroVite() >= 0)
         {
             Application.LoadLevel(Application.loadedLevel);
         }
@@ -287,13 +287,13 @@ public class Movimento_NekoTipe : MonoBehaviour
         NK_Animator.SetBool(NK_Azioni.MortoBool, true);
 
         //stoppa musica
-        manager.GetComponent<GameManager>().StoppaMusica();
+        manager.StoppaMusica();
         AvviaSuono(3);
 
         GetComponent<Rigidbody>().velocity = Vector3.zero;
         GetComponent<Rigidbody>().useGravity = false;
 
-        manager.GetComponent<GameManager>().PerdiataVita();
+        manager.PerdiataVita();
 
         GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
     }

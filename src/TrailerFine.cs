@@ -47,7 +47,7 @@ public class TrailerFine : MonoBehaviour {
 
         if (Input.GetButtonDown("Salta") && ImmaginePulsanteAvanti.isActiveAndEnabled == true)
         {
-            manager.GetComponent<GameManager>().StoppaMusica();
+            manager.StoppaMusica();
             AvviaSuono(1);
             Fader.GetComponent<Animator>().SetBool("FineLivello", true);
         }
@@ -106,7 +106,7 @@ public class TrailerFine : MonoBehaviour {
     public void FaApparireMaestro()
     {
         Maestro.GetComponent<Animator>().SetBool("Appari", true);
-        manager.GetComponent<GameManager>().AvviaMusica(2);
+        manager.AvviaMusica(2);
 
     }
 }
