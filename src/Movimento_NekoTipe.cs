@@ -469,7 +469,7 @@ public class Movimento_NekoTipe : MonoBehaviour
         // per tick.
         if (NK_DistanzaDaTerreno > 0.17f && NK_Animator.GetFloat(NK_Azioni.VelocitàFloat) == 1 && NK_Animator.GetFloat(NK_Azioni.SaltoFloat) == 0 && NK_Salto_Timer == 0.0f)
         {
-            Vector3 target = new Vector3(GetComponent<Rigidbody>().transform.position.x, GetComponent<Rigidbody>().transform.position.y - 0.18f, GetComponent<Rigidbody>().transform.position.z); ;
+            Vector3 target = new Vector3(transform.position.x, transform.position.y - 0.18f, transform.position.z);
             transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime * (1 / Vector3.Distance(target, transform.position)));
         }
     }
