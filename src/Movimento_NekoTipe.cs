@@ -391,9 +391,9 @@ public class Movimento_NekoTipe : MonoBehaviour
     {
         if (NemiciDaMuovere != null)
         {
-            foreach (Nemico_1 i in NemiciDaMuovere)
+            foreach (Nemico_1 nemico in NemiciDaMuovere)
             {
-                i.MuoviNemico();
+                nemico.MuoviNemico();
             }
         }
     }
